@@ -12,11 +12,11 @@ namespace Sytadex
             oCompany = new SAPbobsCOM.Company();
             oCompany.DbServerType = SAPbobsCOM.BoDataServerTypes.dst_MSSQL2014;
             oCompany.DbUserName = "sa";
-            oCompany.DbPassword = "<DB_PASSWORD>";
+            oCompany.DbPassword = Environment.GetEnvironmentVariable("SYTADEX_DB_PASSWORD");
             oCompany.Server = "192.168.11.92";
             oCompany.CompanyDB = "Z_PRUEBA_TORSARIO_DOLAR";
             oCompany.UserName = "sapuser";
-            oCompany.Password = "<SAP_PASSWORD>";
+            oCompany.Password = Environment.GetEnvironmentVariable("SYTADEX_SAP_PASSWORD");
             oCompany.LicenseServer = "192.168.11.92:30000";
             oCompany.UseTrusted = false;
             oCompany.language = SAPbobsCOM.BoSuppLangs.ln_Spanish_La;

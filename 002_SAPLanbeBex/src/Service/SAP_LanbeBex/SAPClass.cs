@@ -15,11 +15,11 @@ namespace LanbeBex
             this.oCompany.DbServerType = SAPbobsCOM.BoDataServerTypes.dst_MSSQL2014;
             this.oCompany.DbUserName = "sa"; //SQL
             this.oCompany.LicenseServer = "192.168.1.7:40000";
-            this.oCompany.DbPassword = "<DB_PASSWORD>"; //sql
+            this.oCompany.DbPassword = Environment.GetEnvironmentVariable("LANBEBEX_DB_PASSWORD"); //sql
             this.oCompany.Server = @"sqlhost.example\SQLINSTANCE";
             this.oCompany.CompanyDB = @"SAP_EVNERIX";
             this.oCompany.UserName = @"sapuser";
-            this.oCompany.Password = "<SAP_PASSWORD>";
+            this.oCompany.Password = Environment.GetEnvironmentVariable("LANBEBEX_SAP_PASSWORD");
             this.oCompany.UseTrusted = false;
             this.oCompany.language = SAPbobsCOM.BoSuppLangs.ln_Spanish_La;
         }
