@@ -13,7 +13,7 @@ public class LanbeBexTests
     }
 
     [Fact]
-    public void SetBusinessPartnerCreatesAMissingCustomer()
+    public void SetBusinessPartnerCreatesAMissingCustomerOrGivesTheError()
     {
         var sap = new SAP();
         var res = sap.setBusinessPartner("LBP1", "Cliente Lanbe", "5552", "c@d.cl", "Transporte", "77.654.321-K");
@@ -21,5 +21,9 @@ public class LanbeBexTests
         var stored = (BusinessPartners)sap.oCompany.GetBusinessObject(BoObjectTypes.oBusinessPartners);
         Assert.True(stored.GetByKey("LBP1"));
         Assert.Equal(new[] { "Cliente Lanbe", "Transporte", "77.654.321-K" }, new[] { stored.CardName, stored.Notes, stored.VatIDNum });
+
+        res = sap.setBusinessPartner("", "Sin codigo", "", "", "", "");
+        Assert.Equal(new[] { "001", "CardCode '' is empty or already used" }, new[] { res.code, res.message });
+        Assert.Equal("001", sap.setBusinessPartner(null, "N", "", "", "", "").code);
     }
 }

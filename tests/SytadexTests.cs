@@ -35,6 +35,7 @@ public class SytadexTests
         sap.setBusinessPartner("SBP1", "Otro nombre", "9999", "x@y.cl", "Mineria", "1-9");
         stored = Partner(new SAP(), "SBP1");
         Assert.Equal(new[] { "Cliente Uno", "5551", "Mineria" }, new[] { stored.CardName, stored.Phone1, stored.Notes });
+        Assert.Equal(-1, sap.setBusinessPartner(null, "N", "", "", "", "").code);
     }
 
     [Fact]

@@ -32,7 +32,11 @@ namespace Sytadex
                 if (Document.GetByKey(Int32.Parse(DocEntry)))
                 {
                     Document.FolioNumber = Int32.Parse(nuevoFolio);
-                    Document.Update();
+                    res.code = Document.Update();
+                    if (res.code != 0)
+                    {
+                        res.message = oCompany.GetLastErrorDescription();
+                    }
                 }
                 else
                 {
@@ -57,7 +61,11 @@ namespace Sytadex
                 if(BP.GetByKey(CardCode))
                 {
                     BP.Notes = Activity;
-                    BP.Update();
+                    res.code = BP.Update();
+                    if (res.code != 0)
+                    {
+                        res.message = oCompany.GetLastErrorDescription();
+                    }
                 }
                 else
                 {
@@ -87,7 +95,7 @@ namespace Sytadex
             }
             catch(Exception e)
             {
-                res.code = 0;
+                res.code = -1;
                 res.message = oCompany.GetLastErrorDescription();
             }
             return res;

@@ -18,7 +18,7 @@ namespace Sytadex
         public Respuesta setCliente(string CardCode, string CardName, string Phone1, string Email, string Activity, string RUT)
         {
             Respuesta respuesta = new Respuesta();
-            respuesta.code = 0;
+            respuesta.code = 1;
             respuesta.message = "Unknown";
 
             SAP sap = new SAP();
@@ -29,7 +29,7 @@ namespace Sytadex
             }
             else
             {
-                if (CardCode.Trim().Length > 0)
+                if (!string.IsNullOrWhiteSpace(CardCode))
                 {
                     respuesta = sap.setBusinessPartner(CardCode, CardName, Phone1, Email, Activity, RUT);
                 }

@@ -42,15 +42,14 @@ namespace LanbeBex
                     oPartner.Currency = "$";
                     oPartner.PriceListNum = 1;
                     oPartner.CompanyPrivate = SAPbobsCOM.BoCardCompanyTypes.cCompany;
-                    oPartner.Add();
-                    res.code = "000";
-                    res.message = "OK";
+                    res.code = oPartner.Add() == 0 ? "000" : "001";
+                    res.message = res.code == "000" ? "OK" : oCompany.GetLastErrorDescription();
                 }
 
             }
             catch (Exception)
             {
-                res.code = "000";
+                res.code = "001";
                 res.message = oCompany.GetLastErrorDescription();
             }
 
