@@ -50,6 +50,9 @@ namespace SAPbobsCOM
             return Fail(-100, "The licence server " + LicenseServer + " refused the connection: no licence is available");
         }
 
+        // Connect() never succeeds, so there is no session to close.
+        public void Disconnect() { }
+
         public int GetLastErrorCode() { return lastErrorCode; }
 
         public string GetLastErrorDescription() { return lastErrorDescription; }

@@ -37,6 +37,7 @@ namespace Sytadex
                 {
                     respuesta.message = "CardCode es requerido";
                 }
+                sap.oCompany.Disconnect();
             }
             return respuesta;
         }
@@ -57,6 +58,7 @@ namespace Sytadex
             else
             {
                 respuesta = sap.setFolioNumber(NumeroSAP, NuevoFolio);
+                sap.oCompany.Disconnect();
                 
             }
             return respuesta;

@@ -29,11 +29,13 @@ namespace LanbeBex
             if (!string.IsNullOrEmpty(CardCode))
             {
                 res = Connect.setBusinessPartner(CardCode, CardName, Phone1, Email, Activity, RUT);
+                Connect.oCompany.Disconnect();
                 return res;
             }
             else
             {
                 res.message = "CardCode es requerido";
+                Connect.oCompany.Disconnect();
                 return res;
             }
         }
