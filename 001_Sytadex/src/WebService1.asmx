@@ -1,1 +1,1 @@
-<%@ WebService Language="C#" CodeBehind="Connected_Services/Sytadex/WebService1.cs" Class="Sytadex.WebService1" %>
+<%@ WebService Language="C#" CodeBehind="WebService1.asmx.cs" Class="Sytadex.WebService1" %>
