@@ -18,24 +18,24 @@ namespace LanbeBex
             res.code = "001";
             res.message = "Unknown";
 
-            SAP Connect = new SAP();
-            if (Connect.oCompany.Connect() != 0)
+            SAP sap = new SAP();
+            if (sap.oCompany.Connect() != 0)
             {
                 res.code = "001";
-                res.message = Connect.oCompany.GetLastErrorDescription();
+                res.message = sap.oCompany.GetLastErrorDescription();
                 return res;
             }
 
             if (!string.IsNullOrEmpty(CardCode))
             {
-                res = Connect.setBusinessPartner(CardCode, CardName, Phone1, Email, Activity, RUT);
-                Connect.oCompany.Disconnect();
+                res = sap.setBusinessPartner(CardCode, CardName, Phone1, Email, Activity, RUT);
+                sap.oCompany.Disconnect();
                 return res;
             }
             else
             {
                 res.message = "CardCode es requerido";
-                Connect.oCompany.Disconnect();
+                sap.oCompany.Disconnect();
                 return res;
             }
         }
