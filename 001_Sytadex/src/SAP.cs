@@ -124,8 +124,7 @@ namespace Sytadex
                 Order.Address = DirFactura;
                 Order.Address2 = DirEntrega;
 
-                DateTime miFecha = DateTime.Today.AddMonths(1);
-                Order.DocDueDate = miFecha;
+                Order.DocDueDate = DateTime.Today.AddMonths(1);
                 Order.DocDate = DateTime.Today;
 
 
